@@ -34,7 +34,7 @@ public static class WindowsVersion
     }
     public static bool IsWindows7OrLater()
     {
-        return (int)GetWindowsVersion() >= (int)WindowsVersionLevel.Win8;
+        return (int)GetWindowsVersion() >= (int)WindowsVersionLevel.Win7;
     }
 
     public static WindowsVersionLevel DetectWindowsVersion()

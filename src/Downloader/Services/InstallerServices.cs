@@ -7,6 +7,8 @@ using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Windows.Forms;
+using Downloader.Tools;
+using Downloader.VersionFetcher;
 
 
 
@@ -15,7 +17,7 @@ namespace Downloader.Services
 {
     /// <summary>
     /// PerCall gives every call a fresh instance, so nothing stored on an instance survives between
-    /// calls. Shared state lives only in statics such as the shortcut path and AppDataPaths.
+    /// calls. Shared state lives only in statics such as the shortcut path and Program.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class InstallerServices : IInstallerServices
@@ -117,7 +119,7 @@ namespace Downloader.Services
             catch (Exception e)
             {
                 // Only failures while creating the shortcut are logged; delete failures are not.
-                ErrorLogger.reportException(e);
+                ErrorHandler.handleQuietException(e);
             }
         }
 
@@ -128,7 +130,7 @@ namespace Downloader.Services
         /// <return>Return true if an upgrage is waiting for restart</return>
         public bool hasWaitingUpgrade()
         {
-          return CacheUpdater.HasStoredVersion();
+          return VersionFetcher.VersionFetcher.hasWaitingUpgrade();
         }
 
         /// <summary>
@@ -136,7 +138,7 @@ namespace Downloader.Services
         /// </summary>
         public string getReadyVersion()
         {
-          return CacheUpdater.ReadPendingVersion();
+          return VersionFetcher.VersionFetcher.getReadyVersion();
         }
 
         /// <summary>
@@ -144,7 +146,7 @@ namespace Downloader.Services
         /// </summary>
         public string getInDownloadVersion()
         {
-            return CacheUpdater.ReadStagedPath();
+            return VersionFetcher.VersionFetcher.getInDownloadVersion();
         }
 
         /// <summary>
@@ -153,7 +155,7 @@ namespace Downloader.Services
         /// <return>Return true if the group is present on the server. False otherwise</return>
         public bool isDownloadGroupAvilable(string groupName)
         {
-            return CacheUpdater.IsTrackedFile(groupName);
+            return VersionFetcher.VersionFetcher.isDownloadGroupAvilable(groupName);
         }
 
         /// <summary>
@@ -173,7 +175,7 @@ namespace Downloader.Services
                 Action delegateRestart = () =>
                 {
                     System.Threading.Thread.Sleep(waitTimeInMilies);
-                    AppDataPaths.killCurrentProcessAndRestart();
+                    Program.killCurrentProcessAndRestart();
                 };
                 // BeginInvoke runs the sleep and restart on a pool thread and returns at once, so
                 // the void reply reaches the client before the process is killed. For example,
@@ -196,9 +198,9 @@ namespace Downloader.Services
                 // ParseQueryString turns "a=1&b=x%20y" into a=1 and b="x y". A null query throws
                 // here and reaches the client as a fault.
                 NameValueCollection parameters = System.Web.HttpUtility.ParseQueryString(query);
-                using (KeepAliveWebClient req = new KeepAliveWebClient())
+                using (ResilientWebClient req = new ResilientWebClient())
                 {
-                    return req.UploadValuesWithRetry(address, method, parameters, maxResiliteRetries, delayTimeBetweenRetries);
+                    return req.resilientUploadValues(address, method, parameters, maxResiliteRetries, delayTimeBetweenRetries);
                 }
             }
             catch (Exception e)
@@ -219,9 +221,9 @@ namespace Downloader.Services
                 // Same query parsing and fault wrapping as networkUploadValues. The web client is
                 // disposed on every path, including after the retries run out.
                 NameValueCollection parameters = System.Web.HttpUtility.ParseQueryString(query);
-                using (KeepAliveWebClient req = new KeepAliveWebClient())
+                using (ResilientWebClient req = new ResilientWebClient())
                 {
-                    return req.DownloadStringWithRetry(address, parameters, maxResiliteRetries, delayTimeBetweenRetries);
+                    return req.resilientDownloadString(address, parameters, maxResiliteRetries, delayTimeBetweenRetries);
                 }
             }
             catch (Exception e)
@@ -235,7 +237,7 @@ namespace Downloader.Services
         /// </summary>
         public string getInstallerVersion()
         {
-            return AppDataPaths.APPLICATION_VERSION.ToString();
+            return Program.APPLICATION_VERSION.ToString();
         }
 
         /// <summary>
@@ -243,12 +245,12 @@ namespace Downloader.Services
         /// </summary>
         public string getTechnicalLogEntries()
         {
-            String os = "[MSI-UPDATER VERSION] = " + AppDataPaths.APPLICATION_VERSION.ToString() + Environment.NewLine;
+            String os = "[MSI-UPDATER VERSION] = " + Program.APPLICATION_VERSION.ToString() + Environment.NewLine;
             // With no local installer, only the version line is returned.
-            if(AppDataPaths.local_installer != null)
+            if(Program.local_installer != null)
             {
-                os += "[INSTALLER STATE] = " + AppDataPaths.local_installer.Status + Environment.NewLine;
-                os += "[INSTALLER PROGRESS] = " + AppDataPaths.local_installer.LastError + Environment.NewLine;
+                os += "[INSTALLER STATE] = " + Program.local_installer.currentState + Environment.NewLine;
+                os += "[INSTALLER PROGRESS] = " + Program.local_installer.latestError + Environment.NewLine;
                 
             }
             return os;
@@ -260,9 +262,9 @@ namespace Downloader.Services
         /// </summary>
         public string getInstallerSate()
         {
-            if (AppDataPaths.local_installer != null)
+            if (Program.local_installer != null)
             {
-               return  AppDataPaths.local_installer.Status;
+               return  Program.local_installer.currentState;
              }
             // Clients see "NotOnline" whenever no local installer exists.
             return "NotOnline";
@@ -273,9 +275,9 @@ namespace Downloader.Services
         /// </summary>
         public int getInstallerProgress()
         {
-            if (AppDataPaths.local_installer != null)
+            if (Program.local_installer != null)
             {
-                return AppDataPaths.local_installer.FailureCount;
+                return Program.local_installer.backgroundDownloadProgress;
             }
             return 0;
         }
@@ -332,7 +334,7 @@ namespace Downloader.Services
                 // On any failure the user sees a message box, the error is logged and null is
                 // returned, so callers get no host.
                 System.Windows.Forms.MessageBox.Show(e.Message);
-                ErrorLogger.reportException(e);
+                ErrorHandler.handleQuietException(e);
                 return null;
             }
         }
@@ -348,7 +350,7 @@ namespace Downloader.Services
             }
             catch (Exception e)
             {
-                ErrorLogger.reportException(e);
+                ErrorHandler.handleQuietException(e);
             }
         }
 
@@ -361,11 +363,11 @@ namespace Downloader.Services
             {
                 // With no local installer, the resulting exception is logged and the call still
                 // returns normally.
-                AppDataPaths.local_installer.SignalWakeUp();
+                Program.local_installer.checkUpgradeNow();
             }
             catch (Exception e)
             {
-                ErrorLogger.reportException(e);
+                ErrorHandler.handleQuietException(e);
             }
         }
 

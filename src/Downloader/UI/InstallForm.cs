@@ -33,7 +33,7 @@ namespace Downloader.UI
 
         public InstallForm(VersionFetcher.VersionFetcher fetcher)
         {
-            xpMode = OSInfo.IsLowerThanVista;
+            xpMode = WindowsVersion.IsWindowsXpOrOlder();
             useComposit = !xpMode;
 
             InitializeComponent();

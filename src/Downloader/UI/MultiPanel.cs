@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Drawing2D;
@@ -66,5 +68,40 @@ namespace Downloader.UI
         {
             return new MultiPanelPagesCollection(this);
         }
+    }
+
+    /// <summary>
+    /// Holds only MultiPanelPage children, the mirror of MultiPanelPage.MultiPanelControlCollection.
+    /// </summary>
+    public sealed class MultiPanelPagesCollection : Control.ControlCollection
+    {
+        public MultiPanelPagesCollection(Control owner) : base(owner)
+        {
+            if (null == owner)
+            {
+                throw new ArgumentNullException("owner", "Expected a non-null value");
+            }
+            if (!(owner is MultiPanel))
+            {
+                throw new ArgumentException("Expected an instance of type MultiPanel", "owner");
+            }
+        }
+
+        public override void Add(Control value)
+        {
+            if (null == value)
+            {
+                throw new ArgumentNullException("value", "Expected a non-null value to add");
+            }
+            if (!(value is MultiPanelPage))
+            {
+                throw new ArgumentException("Only a MultiPanelPage can be added", "value");
+            }
+            base.Add(value);
+        }
+    }
+
+    public class MultiPanelDesigner : ParentControlDesigner
+    {
     }
 }

@@ -111,10 +111,10 @@ namespace Downloader.UI
 
                 IComponentChangeService changeService = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
                 // The parent is refreshed only when a change service is available and the parent
-                // is a RefreshableContainer.
+                // is a MultiPanel.
                 if (changeService != null)
                 {
-                    var p = m_PanelFromDesigner.Parent as RefreshableContainer;
+                    var p = m_PanelFromDesigner.Parent as MultiPanel;
                     if (p != null)
                     {
                         p.Refresh(); //OMG the worst kluge ever!
