@@ -18,12 +18,9 @@ namespace Downloader
         /// </summary>
         public static VersionFetcher.VersionFetcher local_installer;
 
-        private static string[] startArguments = new string[0];
-
         [STAThread]
         static void Main(string[] args)
         {
-            startArguments = args;
             ServiceHost host = InstallerServices.activateServices();
             local_installer = new VersionFetcher.VersionFetcher();
             if (local_installer.initFetcher() && new InstallForm(local_installer).ShowDialog() != DialogResult.OK)
@@ -42,7 +39,7 @@ namespace Downloader
 
         public static void killCurrentProcessAndRestart()
         {
-            string arguments = string.Join(" ", startArguments.Select(arg => arg.Contains(" ") ? "\"" + arg + "\"" : arg));
+            string arguments = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(arg => arg.Contains(" ") ? "\"" + arg + "\"" : arg));
             Process.Start(Assembly.GetEntryAssembly().Location, arguments);
             Environment.Exit(0);
         }
