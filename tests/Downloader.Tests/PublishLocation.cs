@@ -101,10 +101,10 @@ namespace Downloader.Tests
 
         private static string findRepoRoot()
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            string folder = Path.GetDirectoryName(typeof(PublishLocation).Assembly.Location);
             while (!File.Exists(Path.Combine(folder, "Downloader.sln")))
             {
-                folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+                folder = Path.GetDirectoryName(folder);
             }
             return folder;
         }
