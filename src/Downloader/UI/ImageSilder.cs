@@ -56,6 +56,16 @@ namespace Downloader.UI
             }
         }
 
+        protected override void OnPaintBackground(PaintEventArgs pevent)
+        {
+            // A stretched image covers the whole box. Under Mono, painting the transparent
+            // background of a page whose BackgroundImageLayout is None hides the image.
+            if (Image == null || SizeMode != PictureBoxSizeMode.StretchImage)
+            {
+                base.OnPaintBackground(pevent);
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
