@@ -12,7 +12,7 @@ namespace Downloader.Tools
     {
         private static readonly object fileLock = new object();
 
-        public static string logPath
+        private static string logPath
         {
             get { return Path.Combine(Program.getDataPath(), "Downloader.log"); }
         }

@@ -1,3 +1,4 @@
+using Downloader.Tools;
 using Downloader.VersionFetcher;
 using System;
 using System.Threading;
@@ -21,7 +22,7 @@ namespace Downloader.UI
         public void downloadVersion()
         {
             EmptyUpdateNotifier notifier = new EmptyUpdateNotifier();
-            notifier.ProgressChanged += (object sender, Tools.DownloadProgress args) =>
+            notifier.ProgressChanged += (object sender, DownloadProgress args) =>
             {
                 form.updateProgress(notifier.getTotalProgressPercentage(args));
             };
