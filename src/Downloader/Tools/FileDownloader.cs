@@ -104,7 +104,10 @@ namespace Downloader.Tools
             finally
             {
                 request = null;
-                File.Delete(partialPath);
+                if (File.Exists(partialPath))
+                {
+                    File.Delete(partialPath);
+                }
             }
         }
 
