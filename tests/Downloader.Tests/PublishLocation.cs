@@ -123,6 +123,11 @@ namespace Downloader.Tests
                 {
                     continue;
                 }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    // Mono's answer when another process holds the port.
+                    continue;
+                }
                 new Thread(() => serve(candidate)) { IsBackground = true }.Start();
                 return candidate;
             }
