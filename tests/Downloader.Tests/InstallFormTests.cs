@@ -15,12 +15,13 @@ namespace Downloader.Tests
     /// </summary>
     public class InstallFormTests : PublishLocation
     {
-        private readonly VersionFetcher.VersionFetcher fetcher = new VersionFetcher.VersionFetcher();
+        private readonly VersionFetcher.VersionFetcher fetcher;
         private readonly InstallForm form;
 
         public InstallFormTests()
         {
             InstallerServices.startupShortcutPath = Path.Combine(Root, "GarderixAppStartupLaunch.lnk");
+            fetcher = new VersionFetcher.VersionFetcher();
             fetcher.initFetcher();
             form = new InstallForm(fetcher);
             form.Show();

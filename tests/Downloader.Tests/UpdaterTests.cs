@@ -1,7 +1,9 @@
 using Downloader.VersionFetcher;
+using Downloader.VersionFetcher.Manifests;
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -71,6 +73,8 @@ namespace Downloader.Tests
             // The unchanged files come from the previous version's folder.
             Assert.DoesNotContain(Requests(), request => request.Contains("/Data/"));
             Assert.True(File.Exists(Path.Combine(VersionFetcher.VersionFetcher.getVersionPath("1.0.0.1"), "Data/readme.txt.deploy")));
+            // The reused files count toward the progress, which reaches 100%.
+            Assert.Contains("ProgressPercentage: 100%", File.ReadAllText(Path.Combine(Program.getDataPath(), "Downloader.log")));
 
             VersionFetcher.VersionFetcher next = new VersionFetcher.VersionFetcher();
             Assert.False(next.initFetcher());
@@ -81,6 +85,16 @@ namespace Downloader.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(VersionFolder("1.0.0.1"), "Garderix.exe.deploy")), File.ReadAllBytes(activeFile("Garderix.exe")));
             Assert.False(Directory.Exists(VersionFetcher.VersionFetcher.getVersionBasePath("1.0.0.0")));
             Assert.Equal("1.0.0.1", InfoValue(VersionFetcher.VersionFetcher.installConfigPath, "Version info", "Version"));
+        }
+
+        [Fact]
+        public void OptionalAssemblyKeepsItsDownloadGroup()
+        {
+            byte[] content = Encoding.UTF8.GetBytes("<assembly><dependency optional=\"true\"><dependentAssembly dependencyType=\"install\" codebase=\"Plugins\\Lib.dll\" size=\"10\" group=\"Plugins\" /></dependency></assembly>");
+            ApplicationManifest manifest = new ApplicationManifest(content, "1.0.0.0", true);
+
+            Assert.Empty(manifest.MandatoryDownloadableFiles);
+            Assert.Equal("Plugins/Lib.dll.deploy", manifest.Groups["Plugins"].downloadableFiles.Single().getName());
         }
 
         [Fact]

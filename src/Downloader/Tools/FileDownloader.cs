@@ -62,6 +62,9 @@ namespace Downloader.Tools
             string destination = file.getDestinationPath();
             if (isIntact(destination))
             {
+                // Counts as downloaded, so the progress still reaches 100%.
+                updateNotifier.EndFileDownload(uri, new FileInfo(destination).Length);
+                updateNotifier.OnProgressChanged(new DownloadProgress(0));
                 return true;
             }
             string partialPath = destination + partialExt;

@@ -5,8 +5,8 @@ using System.Xml.Linq;
 namespace Downloader.VersionFetcher.Manifests
 {
     /// <summary>
-    /// The application manifest: the entry point and the files, by download group. Files with no
-    /// group are "Mandatory".
+    /// The application manifest: the entry point and the files and assemblies, by download group.
+    /// Those that are not optional or name no group are "Mandatory".
     /// </summary>
     public class ApplicationManifest
     {
@@ -42,23 +42,27 @@ namespace Downloader.VersionFetcher.Manifests
                 {
                     if (ManifestXml.attribute(assembly, "dependencyType") == "install")
                     {
-                        Groups[mandatoryGroupName].files.Add(new UpdateFile(assembly, ManifestXml.attribute(assembly, "codebase"), version, mapFileExtensions));
+                        addFile(ManifestXml.attribute(assembly, "group"), ManifestXml.attribute(dependency, "optional"), new UpdateFile(assembly, ManifestXml.attribute(assembly, "codebase"), version, mapFileExtensions));
                     }
                 }
             }
             foreach (XElement file in ManifestXml.children(root, "file"))
             {
-                string group = ManifestXml.attribute(file, "group");
-                if (group == null || ManifestXml.attribute(file, "optional") != "true")
-                {
-                    group = mandatoryGroupName;
-                }
-                if (!Groups.ContainsKey(group))
-                {
-                    Groups[group] = new DownloadGroupInfo();
-                }
-                Groups[group].files.Add(new UpdateFile(file, ManifestXml.attribute(file, "name"), version, mapFileExtensions));
+                addFile(ManifestXml.attribute(file, "group"), ManifestXml.attribute(file, "optional"), new UpdateFile(file, ManifestXml.attribute(file, "name"), version, mapFileExtensions));
             }
+        }
+
+        private void addFile(string group, string optional, UpdateFile file)
+        {
+            if (group == null || optional != "true")
+            {
+                group = mandatoryGroupName;
+            }
+            if (!Groups.ContainsKey(group))
+            {
+                Groups[group] = new DownloadGroupInfo();
+            }
+            Groups[group].files.Add(file);
         }
 
         public void Save(string path)
