@@ -637,6 +637,11 @@ public sealed partial class CacheUpdater
 			catch (Exception ex)
 			{
 				SetLastError(StringDecoder.DecodeString(-1107250100));
+				// StageVersion may have filled staging in part, and the move back needs it gone.
+				if (Directory.Exists(GetStagingDirectory()))
+				{
+					Directory.Delete(GetStagingDirectory(), recursive: true);
+				}
 				Directory.Move(text2, GetStagingDirectory());
 				ErrorLogger.pr(ex);
 			}
@@ -725,6 +730,15 @@ public sealed partial class CacheUpdater
 			ApplyPendingVersion(pendingVersion);
 		}
 		ApplicationSource latestVersion = LoadStagedSource(updateSource);
+		if (latestVersion == null)
+		{
+			// Nothing staged to complete: only the update checks can bring a version.
+			if (runAfter)
+			{
+				RunUpdateLoop(runOnFirstIteration: false);
+			}
+			return;
+		}
 		latestVersion.RedirectAll(GetStagingDataPath());
 		if (checkIfExists)
 		{

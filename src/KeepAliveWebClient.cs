@@ -46,14 +46,18 @@ public sealed class KeepAliveWebClient : WebClient
 
     /// <summary>
     /// Only NameResolutionFailure is retried, and any other WebException propagates at once.
-    /// Negative arguments fall back to 3 attempts and 5000 ms. The sleep also follows the last
-    /// attempt, so the defaults wait 15 s before the last error is rethrown.
+    /// Negative arguments fall back to 3 attempts and 5000 ms, and zero attempts to one. The sleep
+    /// also follows the last attempt, so the defaults wait 15 s before the last error is rethrown.
     /// </summary>
     private byte[] GetRobustly(Func<string, string, NameValueCollection, byte[]> getFunction, string url, string fileName, NameValueCollection parameters, int maxRetries, int retryInterval)
     {
         if (maxRetries < 0)
         {
             maxRetries = 3;
+        }
+        else if (maxRetries == 0)
+        {
+            maxRetries = 1;
         }
         if (retryInterval < 0)
         {
@@ -102,7 +106,7 @@ public sealed class KeepAliveWebClient : WebClient
 
     public string UploadValuesAsString(string url, NameValueCollection parameters)
     {
-        byte[] lData = UploadValuesWithRetry(url, string.Empty, parameters, 3, 5000);
+        byte[] lData = UploadValuesWithRetry(url, "POST", parameters, 3, 5000);
         return System.Text.Encoding.Default.GetString(lData);
     }
 }

@@ -3,6 +3,7 @@ using Downloader.VersionFetcher;
 using Microsoft.CSharp;
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -108,6 +109,9 @@ namespace Downloader.Tests
             string address = "http://127.0.0.1:" + Port + "/echo";
             Assert.Equal("GET ?a=1&b=x+y ", services().downloadString(address, "a=1&b=x%20y", 1, 0));
             Assert.Equal("POST  a=1", Encoding.Default.GetString(services().networkUploadValues(address, "POST", "a=1", 1, 0)));
+            // Zero retries still make the one request.
+            Assert.Equal("GET ?a=1 ", services().downloadString(address, "a=1", 0, 0));
+            Assert.Equal("POST  a=1", new KeepAliveWebClient().UploadValuesAsString(address, new NameValueCollection { { "a", "1" } }));
 
             WebRequest.DefaultWebProxy = null;
             FaultException fault = Assert.Throws<FaultException>(() => services().downloadString("http://127.0.0.1:1/", "", 1, 0));

@@ -53,9 +53,11 @@ namespace Downloader.Tools
 
         private Byte[] resilientAct(Func<string, string, NameValueCollection, Byte[]> func, string address, string method, NameValueCollection data, int maxResiliteRetries, int delayTimeBetweenRetries)
         {
-            // Negative limits fall back to the defaults, while zero is kept as given.
+            // Negative limits fall back to the defaults, while zero retries still make one attempt.
             if(maxResiliteRetries < 0)
                 maxResiliteRetries = defaultMaxResiliteRetries;
+            else if (maxResiliteRetries == 0)
+                maxResiliteRetries = 1;
 
             if (delayTimeBetweenRetries < 0)
                 delayTimeBetweenRetries = defaultDeayTimeBetweenRetries;

@@ -153,6 +153,16 @@ namespace Downloader.UI
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_watermarkFont.Dispose();
+                m_topRightHandSideFormat.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public override void Initialize(IComponent component)
         {
             m_PanelFromDesigner = component as MultiPanelPage;

@@ -445,10 +445,13 @@ namespace Downloader.VersionFetcher
                 {
                     try
                     {
-                        FileDownloader.deployFileFromFolder(file);
+                        if (!FileDownloader.deployFileFromFolder(file))
+                        {
+                            throw new Exception("fetchFileFromFolder failed.");
+                        }
                         break;
                     }
-                    catch (Exception ex)
+                    catch (IOException ex)
                     {
                         if (!loggedFirstError)
                         {
@@ -487,7 +490,10 @@ namespace Downloader.VersionFetcher
             long ret = 0;
             foreach (IDownloadableFile file in files)
             {
-                ret += file.getSize();
+                if (file.getSize() != long.MinValue)
+                {
+                    ret += file.getSize();
+                }
             }
             return ret;
         }
@@ -627,6 +633,11 @@ namespace Downloader.VersionFetcher
                     }
                     if (Directory.Exists(activeOldPath))
                     {
+                        // After both moves the new version stands in the way of the old one.
+                        if (Directory.Exists(activeVersionBasePath))
+                        {
+                            Directory.Delete(activeVersionBasePath, true);
+                        }
                         Directory.Move(activeOldPath, activeVersionBasePath);
                     }
                     ErrorHandler.handleQuietException(ex);
@@ -734,6 +745,8 @@ namespace Downloader.VersionFetcher
                     ErrorHandler.handleQuietException(ex);
                     if (secondTry)
                     {
+                        // Without a loaded manifest there is no app to start or complete.
+                        currentDeploymentManifest = null;
                         break;
                     }
                     secondTry = true;
@@ -742,12 +755,12 @@ namespace Downloader.VersionFetcher
             }
 
 
-            if (runApp)
+            if (runApp && currentDeploymentManifest != null)
             {
                 startApplication(currentDeploymentManifest);
             }
 
-            for(int i=0; i<12*60; ++i)
+            for(int i=0; currentDeploymentManifest != null && i<12*60; ++i)
             {
                 anyChangesWhileDownloadingUpgrade =! fetchAllOptionalGroups(currentDeploymentManifest.ApplicationManifest, groupRepository, new EmptyUpdateNotifier(), true);
                 if(!anyChangesWhileDownloadingUpgrade)
