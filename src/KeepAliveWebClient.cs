@@ -13,8 +13,7 @@ public sealed class KeepAliveWebClient : WebClient
     /// </summary>
     protected override WebRequest GetWebRequest(Uri address)
     {
-        WebRequest lWebRequest;
-        lWebRequest = base.GetWebRequest(address);
+        WebRequest lWebRequest = base.GetWebRequest(address);
         if (lWebRequest is HttpWebRequest)
         {
             (lWebRequest as HttpWebRequest).KeepAlive = false;
@@ -31,7 +30,7 @@ public sealed class KeepAliveWebClient : WebClient
     {
         if (args.Count > 0)
         {
-            return "?" + string.Join("&", args.AllKeys.ToList<string>().ConvertAll<string>((key) => key + "=" + HttpUtility.UrlEncode(args[key])));
+            return "?" + string.Join("&", args.AllKeys.ToList().ConvertAll((key) => key + "=" + HttpUtility.UrlEncode(args[key])));
         }
         else
         {

@@ -3,7 +3,7 @@ using System;
 public static class WindowsVersion
 {
     /// <summary>
-    /// The helpers compare these members as integers, so values must stay in ascending release
+    /// The helpers compare these members by value, so values must stay in ascending release
     /// order.
     /// </summary>
     public enum WindowsVersionLevel
@@ -22,19 +22,19 @@ public static class WindowsVersion
     }
     public static bool IsWindowsXpOrLater()
     {
-        return (int)GetWindowsVersion() >= (int)WindowsVersionLevel.XP;
+        return GetWindowsVersion() >= WindowsVersionLevel.XP;
     }
     public static bool IsWindowsXpOrOlder()
     {
-        return (int)GetWindowsVersion() < (int)WindowsVersionLevel.VistaPrevious;
+        return GetWindowsVersion() < WindowsVersionLevel.VistaPrevious;
     }
     public static bool IsWindowsVistaOrLater()
     {
-        return (int)GetWindowsVersion() >= (int)WindowsVersionLevel.VistaPrevious;
+        return GetWindowsVersion() >= WindowsVersionLevel.VistaPrevious;
     }
     public static bool IsWindows7OrLater()
     {
-        return (int)GetWindowsVersion() >= (int)WindowsVersionLevel.Win7;
+        return GetWindowsVersion() >= WindowsVersionLevel.Win7;
     }
 
     public static WindowsVersionLevel DetectWindowsVersion()

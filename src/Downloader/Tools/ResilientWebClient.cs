@@ -64,8 +64,7 @@ namespace Downloader.Tools
 
             bool retryWithSyatemProxy = false;
             WebException lastWebException = null;
-            int i;
-            for (i = 0; i < maxResiliteRetries; ++i)
+            for (int i = 0; i < maxResiliteRetries; ++i)
             {
                 try
                 {

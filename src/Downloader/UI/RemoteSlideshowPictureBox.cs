@@ -102,9 +102,7 @@ namespace Downloader.UI
 
         public Image byteArrayToImage(byte[] byteArrayIn)
         {
-            MemoryStream ms = new MemoryStream(byteArrayIn);
-            Image returnImage = Image.FromStream(ms);
-            return returnImage;
+            return Image.FromStream(new MemoryStream(byteArrayIn));
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Downloader.VersionFetcher
             {
                 // Throws, and so returns false, when no group has ever been saved and the file
                 // does not exist yet.
-                File.Copy(filePath, Path.Combine(VersionFetcher.activeVersionPath, Path.GetFileName(filePath)), true);
+                File.Copy(filePath, targetPath, true);
             }
             catch (Exception e)
             {

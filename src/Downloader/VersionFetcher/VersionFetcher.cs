@@ -131,8 +131,7 @@ namespace Downloader.VersionFetcher
         // --------------------------------------------------------------------------------------------
         public static string getVersionBasePath(DeploymentManifest deploymentManifest)
         {
-            string version = deploymentManifest.CurrentPublishedVersion.ToString();
-            return getVersionBasePath(version);
+            return getVersionBasePath(deploymentManifest.CurrentPublishedVersion.ToString());
         }
 
         // --------------------------------------------------------------------------------------------
@@ -579,8 +578,7 @@ namespace Downloader.VersionFetcher
         {
             try
             {
-                string basePath = activeVersionPath;
-                appManifest.EntryPoint.Run(basePath, args);
+                appManifest.EntryPoint.Run(activeVersionPath, args);
             }
 
             catch (Exception ex)
